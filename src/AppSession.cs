@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Entity.Model;
 
 namespace Obsalin
 {
@@ -41,7 +42,7 @@ namespace Obsalin
         
         public AppSettings Cfg { get; set; }
         
-        public List<LeadTarget> Targets { get; set; }
+        public List<DataList> Targets { get; set; }
 
         public List<Lead> Results { get; set; }
 
@@ -68,7 +69,7 @@ namespace Obsalin
             Name = name;
             Cfg = cfg;
 
-            Targets = new List<LeadTarget>();
+            Targets = new List<DataList>();
             Results = new List<Lead>();
             Logs = new List<Log>();
 

@@ -1,13 +1,19 @@
 using AngleSharp;
+using AngleSharp.Dom;
+using AngleSharp.Html.Dom;
 using Entity.Model;
 using Mapster;
 using Microsoft.Web.WebView2.Core;
+using Newtonsoft.Json;
 using Obsalin.Shared;
 using Sunny.UI;
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Security.Policy;
+using System.Text;
+using System.Threading.Tasks;
 using System.Timers;
 using System.Windows.Forms;
 using Z.ExtensionMethods;
@@ -17,6 +23,20 @@ namespace Obsalin
 {
     public partial class FrmPropertypalCom : FrmWithCallBack
     {
+        public AppSession Session { get; }
+
+        private readonly string SiteUrl;
+
+        private readonly Browser Browser = new Browser();
+
+        private readonly Random Random = new Random();
+
+        public FrmPropertypalCom(AppSession session, string siteUrl)
+        {
+            InitializeComponent();
+            Session = session;
+            SiteUrl = siteUrl.TrimEnd('/');
+        }
         public static string f3159ff08e6fef604e5ba160f0747f10() => "p34e069c572a8ed326503aa477434a5d";
         public static string c5501a8ba31f2b6be6f36bf7a0d2ca9a() => "e2c0c34a31d8080418d439687e2ea9f8";
         public static string ff3c9c63811ef883ac73169b34b70354() => "e888026c7c83c1bcafd5e8b3ad5f77aa";
@@ -139,7 +159,7 @@ namespace Obsalin
         {
             if (!string.IsNullOrEmpty(Session.Cfg.FilterUrls))
             {
-                var find = Session.Cfg.FilterUrls.Split(Module1.SERT("Ꟙ", 318941092), StringSplitOptions.None);
+                var find = Session.Cfg.FilterUrls.Split(new[] { Module1.SERT("Ꟙ", 318941092) }, StringSplitOptions.None);
                 Browser.InitFilterUrl(find, CoreWebView2WebResourceContext.All);
             }
         }
@@ -170,6 +190,198 @@ namespace Obsalin
         private void di()
         {
             Progres.Value = Progres.Value + 1;
+        }
+        private void FrmPropertypalCom_Load(object sender, EventArgs e)
+        {
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Session.Code);
+            if (File.Exists(path + ".json"))
+                JsonConvert.PopulateObject(File.ReadAllText(path + ".json"), Session);
+            if (File.Exists(path + ".setting.json"))
+                JsonConvert.PopulateObject(File.ReadAllText(path + ".setting.json"), Session.Cfg);
+            Session.IsProcessing = false;
+            foreach (var lead in Session.Results)
+                Result.Datas.Add(lead);
+            BtnExportToExcel.Visible = Result.Datas.Count > 0;
+            BtnContinue.Visible = Session.Targets.Any(t => !Session.ListIds.Contains(t.Url));
+            BtnProses.Text = BaseConfig<CT>.Current.Start;
+            LimitResults.Text = Session.TargetLimit.ToString();
+            df();
+        }
+        private void BtnProses_Click(object sender, EventArgs e)
+        {
+            if (Session.IsProcessing)
+            {
+                dh();
+                return;
+            }
+            Session.Category = Category.Text;
+            Session.TargetLimit = Convert.ToInt32(LimitResults.Text);
+            Session.Targets.Clear();
+            Session.Results.Clear();
+            Session.ListIds.Clear();
+            Session.JmlInsert = 0;
+            Session.JmlUpdate = 0;
+            Session.JmlIgnored = 0;
+            Result.Datas.Clear();
+            Session.Page = 1;
+            Session.IsStopScroll = false;
+            Session.LastProcess = Module1.SERT("", 1661755171);
+            dd();
+        }
+        private void BtnContinue_Click(object sender, EventArgs e)
+        {
+            dd();
+        }
+        private void BtnOtherOptions_Click(object sender, EventArgs e)
+        {
+            using (var frm = new FrmPropertypalComSetting(Session))
+            {
+                if (frm.ShowDialog(this) == DialogResult.OK)
+                {
+                    df();
+                    SaveSession(true);
+                }
+            }
+        }
+        /// <summary>
+        /// Reads the list pages when the session has no targets yet, then each target not in ListIds; ends in dh().
+        /// </summary>
+        private async void GetDetail()
+        {
+            try
+            {
+                var cfg = Session.Cfg;
+                if (Session.Targets.Count == 0)
+                {
+                    Session.IsStopScroll = false;
+                    while (!Session.IsStopScroll)
+                    {
+                        await Wait(cfg.IntervalListMin, cfg.IntervalListMax);
+                        var doc = await Browser.Open(SiteUrl + "/" + Session.Category + "/" + (Session.Page > 1 ? "page-" + Session.Page + "/" : ""));
+                        foreach (var item in (doc?.QuerySelectorAll("li.listing") ?? Enumerable.Empty<IElement>()).Take(Session.TargetLimit - Session.Targets.Count))
+                        {
+                            var link = item.QuerySelector<IHtmlAnchorElement>("a");
+                            Session.Targets.Add(new DataList { Name = link.TextContent.Trim(), Url = link.Href, Location = item.QuerySelector(".location")?.TextContent.Trim() });
+                        }
+                        if (Session.Targets.Count >= Session.TargetLimit || doc?.QuerySelector("a[rel=next]") == null)
+                            Session.IsStopScroll = true;
+                        else
+                        {
+                            await Wait(cfg.IntervalNextPageMin, cfg.IntervalNextPageMax);
+                            Session.Page++;
+                        }
+                    }
+                }
+                Progres.Maximum = Session.Targets.Count;
+                Progres.Value = Session.Targets.Count(t => Session.ListIds.Contains(t.Url));
+                foreach (var target in Session.Targets.Where(t => !Session.ListIds.Contains(t.Url)).ToList())
+                {
+                    if (!Session.IsProcessing)
+                        return;
+                    await Wait(cfg.IntervalDetailMin, cfg.IntervalDetailMax);
+                    if (!Session.IsProcessing)
+                        return;
+                    var doc = await Browser.Open(target.Url);
+                    var lead = doc == null ? null : new Lead
+                    {
+                        Name = doc.QuerySelector(".agent")?.TextContent.Trim() ?? "",
+                        Phone = doc.QuerySelector("a[href^='tel:']")?.GetAttribute("href").Substring(4).Replace(" ", "") ?? "",
+                        Address = doc.QuerySelector(".address")?.TextContent.Trim() ?? "",
+                        Url = target.Url
+                    };
+                    if (lead != null && IsKept(lead))
+                    {
+                        Session.Results.Add(lead);
+                        Result.Datas.Add(lead);
+                        Session.JmlInsert++;
+                    }
+                    else
+                        Session.JmlIgnored++;
+                    Session.ListIds.Add(target.Url);
+                    di();
+                }
+            } catch (Exception ex)
+            {
+                App.Debug(ex.Message, "GetDetail()");
+            }
+            if (Session.IsProcessing)
+                dh();
+        }
+        /// <summary>
+        /// Rewrites a locally written phone with the international prefix of PhoneFormat, then applies the phone filters.
+        /// </summary>
+        private bool IsKept(Lead lead)
+        {
+            var cfg = Session.Cfg;
+            if (!string.IsNullOrEmpty(cfg.PhoneFormat))
+            {
+                string prefix = cfg.PhoneFormat.GetBetween("xxxxxxxxx|", "x");
+                string local = cfg.PhoneFormat.Left(cfg.PhoneFormat.IndexOf('x'));
+                if (local != "" && lead.Phone.StartsWith(local))
+                    lead.Phone = prefix + lead.Phone.Substring(local.Length);
+                if (!string.IsNullOrEmpty(cfg.FilterPhoneInitial) && !cfg.FilterPhoneInitial.Split(',').Any(i => lead.Phone.StartsWith(prefix + i)))
+                    return false;
+            }
+            return !cfg.IsSaveOnlyHasPhone || lead.Phone != "";
+        }
+        /// <summary>
+        /// Waits a random whole number of seconds between min and max, until TimerWaiting's Tick ends it.
+        /// </summary>
+        private async Task Wait(int min, int max)
+        {
+            int seconds = Random.Next(min, max + 1);
+            if (seconds <= 0)
+                return;
+            Waiting.Text = $"{seconds} {BaseConfig<CT>.Current.Seconds}";
+            Waiting.Visible = true;
+            TimerWaiting.Interval = seconds * 1000;
+            TimerWaiting.Start();
+            while (TimerWaiting.Enabled)
+                await Task.Delay(100);
+        }
+        private void TimerWaiting_Tick(object sender, EventArgs e)
+        {
+            de();
+        }
+        private void timerSaveSetting_Tick(object sender, EventArgs e)
+        {
+            SaveSession(true);
+        }
+        private void timerSaveToDb_Tick(object sender, EventArgs e)
+        {
+            SaveSession(false);
+        }
+        /// <summary>
+        /// Writes the whole session to {Code}.json, or only its settings to {Code}.setting.json, beside the program.
+        /// </summary>
+        private void SaveSession(bool isSettingOnly)
+        {
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Session.Code);
+            if (isSettingOnly)
+                File.WriteAllText(path + ".setting.json", JsonConvert.SerializeObject(Session.Cfg));
+            else
+                File.WriteAllText(path + ".json", JsonConvert.SerializeObject(Session));
+        }
+        private void BtnExportToExcel_Click(object sender, EventArgs e)
+        {
+            using (var dialog = new SaveFileDialog { Filter = "CSV (*.csv)|*.csv", DefaultExt = "csv" })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    ExportToExcel(dialog.FileName);
+            }
+        }
+        /// <summary>
+        /// Writes the grid's leads as CSV: a header row, then Name, Phone, Address, Url, quoted where needed.
+        /// </summary>
+        public void ExportToExcel(string path)
+        {
+            var rows = Result.Datas.Select(l => string.Join(",", new[] { l.Name, l.Phone, l.Address, l.Url }.Select(CsvField)));
+            File.WriteAllText(path, string.Join("\r\n", new[] { "Name,Phone,Address,Url" }.Concat(rows)) + "\r\n", new UTF8Encoding(true));
+        }
+        private static string CsvField(string value)
+        {
+            value = value ?? "";
+            return value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? value : "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }

@@ -94,17 +94,17 @@ namespace Obsalin
         Session.Cfg.FilterPhoneInitial = FilterPhoneInitial.Text;
         num = 2;
         if (IntervalListMin.Text == "")
-          IntervalListMin.Text = "1.300";
+          IntervalListMin.Text = "1";
         if (IntervalListMax.Text == "")
-          IntervalListMax.Text = "3.300";
+          IntervalListMax.Text = "3";
         if (IntervalNextPageMin.Text == "")
-          IntervalNextPageMin.Text = "0.700";
+          IntervalNextPageMin.Text = "1";
         if (IntervalNextPageMax.Text == "")
-          IntervalNextPageMax.Text = "2.100";
+          IntervalNextPageMax.Text = "2";
         if (IntervalDetailMin.Text == "")
-          IntervalDetailMin.Text = "1.500";
+          IntervalDetailMin.Text = "2";
         if (IntervalDetailMax.Text == "")
-          IntervalDetailMax.Text = "2.100";
+          IntervalDetailMax.Text = "2";
         if (FilterUrls.Text.Right(1) == ",")
           FilterUrls.Text = FilterUrls.Text.Left(FilterUrls.Text.Length - 1);
         num = 3;

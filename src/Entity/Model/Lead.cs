@@ -1,0 +1,10 @@
+namespace Entity.Model
+{
+    public class Lead
+    {
+        public string Name { get; set; }
+        public string Phone { get; set; }
+        public string Address { get; set; }
+        public string Url { get; set; }
+    }
+}

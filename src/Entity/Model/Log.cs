@@ -1,0 +1,6 @@
+namespace Entity.Model
+{
+    public class Log
+    {
+    }
+}
