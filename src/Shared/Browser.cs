@@ -25,7 +25,7 @@ namespace Obsalin.Shared
             FilterUrls[context] = urls;
         }
 
-        public bool IsBlocked(string url)
+        private bool IsBlocked(string url)
         {
             return FilterUrls.Where(f => f.Key == CoreWebView2WebResourceContext.All || f.Key == CoreWebView2WebResourceContext.Document)
                 .SelectMany(f => f.Value)
