@@ -108,6 +108,9 @@ namespace Obsalin
         if (FilterUrls.Text.Right(1) == ",")
           FilterUrls.Text = FilterUrls.Text.Left(FilterUrls.Text.Length - 1);
         num = 3;
+        // Every interval must be a whole number before any setting is saved.
+        foreach (UITextBox interval in new[] { IntervalListMin, IntervalListMax, IntervalNextPageMin, IntervalNextPageMax, IntervalDetailMin, IntervalDetailMax })
+          Convert.ToInt32(interval.Text);
         Session.Cfg.Username = Username.Text;
         Session.Cfg.Password = Password.Text.EncryptRSA("");
         Session.Cfg.IsSaveOnlyHasPhone = IsSaveOnlyHasPhone.Checked;
@@ -118,10 +121,11 @@ namespace Obsalin
         Session.Cfg.IntervalDetailMin = Convert.ToInt32(IntervalDetailMin.Text);
         Session.Cfg.IntervalDetailMax = Convert.ToInt32(IntervalDetailMax.Text);
         Session.Cfg.FilterUrls = FilterUrls.Text;
-        Session.LastUpdate = DateTime.Now;
+        Session.LastUpdate = DateTime.UtcNow;
       } catch (Exception ex)
       {
         App.Debug($"Gagal menyimpan di langkah {num}: {ex.Message}", "Session.New()");
+        DialogResult = DialogResult.None;
       }
     }
 

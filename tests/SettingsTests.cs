@@ -66,9 +66,12 @@ namespace Program.Tests
             Console.SetOut(console);
             Ui.Find<TextBox>(dlg, "IntervalListMax").Text = "soon";
             Ui.Find<TextBox>(dlg, "FilterUrls").Text = "*other*";
+            Ui.Find<TextBox>(dlg, "Username").Text = "bob";
             Ok(dlg);
             Assert.Contains("Gagal menyimpan di langkah 3", console.ToString());
             Assert.Equal("*ads*", session.Cfg.FilterUrls);
+            Assert.Equal("", session.Cfg.Username);
+            Assert.Equal(DialogResult.None, dlg.DialogResult);
 
             Ui.Find<ComboBox>(dlg, "PhoneFormat").SelectedIndex = 0;
             Ui.Find<TextBox>(dlg, "FilterPhoneInitial").Text = "7, 28";
