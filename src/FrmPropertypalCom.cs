@@ -184,7 +184,7 @@ namespace Obsalin
             BtnExportToExcel.Visible = Result.Datas.Count > 0;
             timerSaveSetting.Enabled = false;
             timerSaveToDb.Enabled = false;
-            Session.LastUpdate = DateTime.Now;
+            Session.LastUpdate = DateTime.UtcNow;
             SaveSession(false);
         }
         private void di()
@@ -234,6 +234,8 @@ namespace Obsalin
         }
         private void BtnOtherOptions_Click(object sender, EventArgs e)
         {
+            // The dialog's change handlers write into Session.Cfg as the user edits; anything but OK puts it back.
+            var cfg = Session.Cfg.Adapt<AppSettings>();
             using (var frm = new FrmPropertypalComSetting(Session))
             {
                 if (frm.ShowDialog(this) == DialogResult.OK)
@@ -241,6 +243,8 @@ namespace Obsalin
                     df();
                     SaveSession(true);
                 }
+                else
+                    cfg.Adapt(Session.Cfg);
             }
         }
         /// <summary>
