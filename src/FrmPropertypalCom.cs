@@ -99,7 +99,7 @@ namespace Obsalin
         public static string y55f171dfyd03025967y501yeya4y62e() => "yc707cc0y3da16df3bby57b072dd8c5f";
         public static string y4ac172e278y52cfb8c75b945yy1e4y0() => "y035fy29d5ya2yfc420020f8b150cc99";
         public static string y156c938ffy552da2abf8db09245db56() => "e61837b81b15535f0a23249989201971";
-        private void dd()
+        private void StartProcessing()
         {
             BtnContinue.Visible = false;
             if (Session.LastProcess == Module1.SERT("", 1661755171))
@@ -130,7 +130,7 @@ namespace Obsalin
         public static string d899df8cd5a995994076276a10cb9110() => "y89376d14c936bac5d9711c3cdd9dcyy";
         public static string eb120f1060492708b378a91c6effdd89() => "e082d3afd94fe60e0c98e773a81b8725";
         public static string yy61a5ed41b6c61da654feyc25a09622() => "yba14682b7f394c3a7cy9d0ba828dd7c";
-        private void de()
+        private void StopWaiting()
         {
             TimerWaiting.Stop();
             Waiting.Visible = false;
@@ -155,7 +155,7 @@ namespace Obsalin
         public static string a6de3aa157b6274b39ae2e810e43bb36() => "y661cc1dyd88ye648424ydcy49fc2ece";
         public static string ac441f83a41ca594d57d06ac282b3be4() => "dee7066fbe61c8c6e3820c739de3e884";
         public static string y72f583b27y1aecfaec8b426b94ebybf() => "e4928d2ded9519af7754c7fc0e6043ed";
-        private void df()
+        private void InitFilterUrls()
         {
             if (!string.IsNullOrEmpty(Session.Cfg.FilterUrls))
             {
@@ -167,7 +167,7 @@ namespace Obsalin
         public static string y49319d26d2f9d4062e66byy04y37590() => "yb07f8687by2c854d58ea6ydyd8a4yb8";
         public static string d63aee872afda9aaaee70504bca81f6f() => "y129cbcyfc148e4yy8461a5bdy28ccye";
         public static string aff8b4136da7e0ac5b9399f822af2324() => "y281882b5c26939aaae1833de11ycd5y";
-        private void dh()
+        private void StopProcessing()
         {
             Session.IsStopScroll = true;
             Session.IsProcessing = false;
@@ -187,7 +187,7 @@ namespace Obsalin
             Session.LastUpdate = DateTime.UtcNow;
             SaveSession(false);
         }
-        private void di()
+        private void StepProgress()
         {
             Progres.Value = Progres.Value + 1;
         }
@@ -205,13 +205,13 @@ namespace Obsalin
             BtnContinue.Visible = Session.Targets.Any(t => !Session.ListIds.Contains(t.Url));
             BtnProses.Text = BaseConfig<CT>.Current.Start;
             LimitResults.Text = Session.TargetLimit.ToString();
-            df();
+            InitFilterUrls();
         }
         private void BtnProses_Click(object sender, EventArgs e)
         {
             if (Session.IsProcessing)
             {
-                dh();
+                StopProcessing();
                 return;
             }
             Session.Category = Category.Text;
@@ -226,11 +226,11 @@ namespace Obsalin
             Session.Page = 1;
             Session.IsStopScroll = false;
             Session.LastProcess = Module1.SERT("", 1661755171);
-            dd();
+            StartProcessing();
         }
         private void BtnContinue_Click(object sender, EventArgs e)
         {
-            dd();
+            StartProcessing();
         }
         private void BtnOtherOptions_Click(object sender, EventArgs e)
         {
@@ -240,7 +240,7 @@ namespace Obsalin
             {
                 if (frm.ShowDialog(this) == DialogResult.OK)
                 {
-                    df();
+                    InitFilterUrls();
                     SaveSession(true);
                 }
                 else
@@ -248,7 +248,7 @@ namespace Obsalin
             }
         }
         /// <summary>
-        /// Reads the list pages when the session has no targets yet, then each target not in ListIds; ends in dh().
+        /// Reads the list pages when the session has no targets yet, then each target not in ListIds; ends in StopProcessing().
         /// </summary>
         private async void GetDetail()
         {
@@ -302,14 +302,14 @@ namespace Obsalin
                     else
                         Session.JmlIgnored++;
                     Session.ListIds.Add(target.Url);
-                    di();
+                    StepProgress();
                 }
             } catch (Exception ex)
             {
                 App.Debug(ex.Message, "GetDetail()");
             }
             if (Session.IsProcessing)
-                dh();
+                StopProcessing();
         }
         /// <summary>
         /// Rewrites a locally written phone with the international prefix of PhoneFormat, then applies the phone filters.
@@ -345,7 +345,7 @@ namespace Obsalin
         }
         private void TimerWaiting_Tick(object sender, EventArgs e)
         {
-            de();
+            StopWaiting();
         }
         private void timerSaveSetting_Tick(object sender, EventArgs e)
         {
