@@ -11,7 +11,7 @@ namespace Obsalin
   {
     private AppSession Session;
     private bool SdhInit;
-    private IContainer components;
+    private IContainer components = null;
     private UITabControl Tab1;
     private TabPage TabOptions;
     private TabPage TabFilters;
@@ -49,8 +49,6 @@ namespace Obsalin
 
     public FrmPropertypalComSetting(AppSession session)
     {
-      SdhInit = false;
-      components = null;
       InitializeComponent();
       Session = session;
       TabOptions.BackColor = BackColor;
@@ -75,8 +73,7 @@ namespace Obsalin
 
     private void BtnReset_Click(object sender, EventArgs e)
     {
-      AppSettings cfg = new AppSettings();
-      SetCfg(cfg);
+      SetCfg(new AppSettings());
     }
 
     private void IsSaveOnlyHasPhone_CheckedChanged(object sender, EventArgs e)
@@ -86,13 +83,13 @@ namespace Obsalin
 
     private void btnOK_Click(object sender, EventArgs e)
     {
-      int num = 0;
+      int step = 0;
       try
       {
-        num = 1;
+        step = 1;
         Session.Cfg.PhoneFormat = PhoneFormat.Text;
         Session.Cfg.FilterPhoneInitial = FilterPhoneInitial.Text;
-        num = 2;
+        step = 2;
         if (IntervalListMin.Text == "")
           IntervalListMin.Text = "1";
         if (IntervalListMax.Text == "")
@@ -107,7 +104,7 @@ namespace Obsalin
           IntervalDetailMax.Text = "2";
         if (FilterUrls.Text.Right(1) == ",")
           FilterUrls.Text = FilterUrls.Text.Left(FilterUrls.Text.Length - 1);
-        num = 3;
+        step = 3;
         // Every interval must be a whole number before any setting is saved.
         foreach (UITextBox interval in new[] { IntervalListMin, IntervalListMax, IntervalNextPageMin, IntervalNextPageMax, IntervalDetailMin, IntervalDetailMax })
           Convert.ToInt32(interval.Text);
@@ -124,7 +121,7 @@ namespace Obsalin
         Session.LastUpdate = DateTime.UtcNow;
       } catch (Exception ex)
       {
-        App.Debug($"Gagal menyimpan di langkah {num}: {ex.Message}", "Session.New()");
+        App.Debug($"Gagal menyimpan di langkah {step}: {ex.Message}", "Session.New()");
         DialogResult = DialogResult.None;
       }
     }
@@ -177,28 +174,28 @@ namespace Obsalin
 
     public void SetFilterPhoneInitial()
     {
-      string str1 = "-";
+      string info = "-";
       try
       {
         FilterPhoneInitial.Text = FilterPhoneInitial.Text.Replace(" ", "");
         Session.Cfg.FilterPhoneInitial = FilterPhoneInitial.Text;
         if (!string.IsNullOrEmpty(PhoneFormat.Text) && !string.IsNullOrEmpty(FilterPhoneInitial.Text))
         {
-          string str2 = PhoneFormat.Text.GetBetween("xxxxxxxxx|", "x");
+          string prefix = PhoneFormat.Text.GetBetween("xxxxxxxxx|", "x");
           if (!string.IsNullOrEmpty(FilterPhoneInitial.Text))
           {
-            string[] strArray = FilterPhoneInitial.Text.Split(',');
-            List<string> stringList = new List<string>();
-            foreach (string str3 in strArray)
-              stringList.Add(str2 + str3 + " / ");
-            str1 = string.Join("", stringList);
+            string[] initials = FilterPhoneInitial.Text.Split(',');
+            List<string> parts = new List<string>();
+            foreach (string initial in initials)
+              parts.Add(prefix + initial + " / ");
+            info = string.Join("", parts);
           }
         }
       } catch (Exception ex)
       {
-        App.Debug("" + ex.Message, "FilterPhoneInitial.Change()");
+        App.Debug(ex.Message, "FilterPhoneInitial.Change()");
       }
-      FilterPhoneInitialInfo.Text = str1 + "; " + BaseConfig<CT>.Current.PhoneInitial;
+      FilterPhoneInitialInfo.Text = info + "; " + BaseConfig<CT>.Current.PhoneInitial;
     }
 
     protected override void Dispose(bool disposing)
