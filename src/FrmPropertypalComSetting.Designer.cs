@@ -193,7 +193,7 @@ namespace Obsalin
       this.ClientSize = new Size(560, 370);
       this.Controls.Add(this.Tab1);
       this.Name = "FrmPropertypalComSetting";
-      this.Load += new EventHandler(this.FrmIndonesiaypComSetting_Load);
+      this.Load += new EventHandler(this.FrmPropertypalComSetting_Load);
       this.Tab1.ResumeLayout(false);
       this.ResumeLayout(false);
     }

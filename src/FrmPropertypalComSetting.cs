@@ -64,7 +64,7 @@ namespace Obsalin
         SetFilterPhoneInitial();
     }
 
-    private void FrmIndonesiaypComSetting_Load(object sender, EventArgs e)
+    private void FrmPropertypalComSetting_Load(object sender, EventArgs e)
     {
       SetCfg(Session.Cfg);
       SdhInit = true;
