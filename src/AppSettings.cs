@@ -25,9 +25,9 @@ namespace Obsalin
 		{
 			Username = "";
 			Password = "";
-			PhoneFormat = global::Module1.SERT("", 1497709888);
-			FilterPhoneInitial = global::Module1.SERT("\uEF65\uEF6C\uEF60", 1307963223);
-			IsSaveOnlyHasPhone = 0 != 0;
+			PhoneFormat = Module1.SERT("", 1497709888);
+			FilterPhoneInitial = Module1.SERT("\uEF65\uEF6C\uEF60", 1307963223);
+			IsSaveOnlyHasPhone = false;
 
 			IntervalListMin = 1;
 			IntervalListMax = 5;
@@ -38,7 +38,7 @@ namespace Obsalin
 			IntervalDetailMin = 1;
 			IntervalDetailMax = 5;
 
-			FilterUrls = global::Module1.SERT("", 16675127);
+			FilterUrls = Module1.SERT("", 16675127);
 		}
 	}
 }

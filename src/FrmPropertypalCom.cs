@@ -8,16 +8,12 @@ using Newtonsoft.Json;
 using Obsalin.Shared;
 using Sunny.UI;
 using System;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Security.Policy;
 using System.Text;
 using System.Threading.Tasks;
-using System.Timers;
 using System.Windows.Forms;
 using Z.ExtensionMethods;
-using static System.Net.Mime.MediaTypeNames;
 
 namespace Obsalin
 {
@@ -189,7 +185,7 @@ namespace Obsalin
         }
         private void StepProgress()
         {
-            Progres.Value = Progres.Value + 1;
+            Progres.Value++;
         }
         private void FrmPropertypalCom_Load(object sender, EventArgs e)
         {

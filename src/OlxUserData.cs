@@ -1,5 +1,3 @@
-using Obsalin;
-
 namespace Obsalin
 {
 	public class OlxUserData
