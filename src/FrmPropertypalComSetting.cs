@@ -4,7 +4,6 @@ namespace Obsalin
   using System;
   using System.Collections.Generic;
   using System.ComponentModel;
-  using System.Diagnostics;
   using System.Windows.Forms;
 
   public partial class FrmPropertypalComSetting : UIEditForm
